@@ -1,0 +1,19 @@
+using UnityEngine;
+
+/// <summary>
+/// Holds no behaviour; both of its methods are empty.
+/// </summary>
+public class GameController : MonoBehaviour
+{
+    // Start is called before the first frame update
+    void Start()
+    {
+        
+    }
+
+    // Update is called once per frame
+    void Update()
+    {
+        
+    }
+}

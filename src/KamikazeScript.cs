@@ -1,0 +1,88 @@
+using UnityEngine;
+using UnityEngine.AI;
+
+public class KamikazeScript : MonoBehaviour
+{
+    private Transform player;
+    public Transform exploion;
+    private NavMeshAgent agent;
+    public float followRange = 40f;
+    /// <summary>
+    /// With both defaults at 40, the enemy explodes as soon as the player comes within chasing
+    /// distance.
+    /// </summary>
+    public float explodeRange = 40f;
+    public int enemyHealth = 75;
+    public int damage;
+    [SerializeField]
+    public float range;
+    private SpawenrScript spawn;
+
+    // Start is called before the first frame update
+    void Awake()
+    {
+        player = GameObject.FindGameObjectWithTag("Player").GetComponent<Transform>();
+        agent = GetComponent<NavMeshAgent>();
+        agent.SetDestination(player.position);
+    }
+
+    void Start()
+    {
+        spawn = GameObject.FindGameObjectWithTag("EnemySpawner").GetComponent<SpawenrScript>();
+    }
+
+    // Update is called once per frame
+    void Update()
+    {
+        if (Vector3.Distance(player.position, transform.position) > followRange)
+        {
+            agent.SetDestination(transform.position);
+        }
+        else
+        {
+            agent.SetDestination(player.position);
+        }
+        if(Vector3.Distance(player.position, transform.position) < explodeRange) {
+            // Several paths can reach Expolde in one frame. Each one counts a kill and spawns an
+            // explosion.
+            Expolde();
+        }
+        if(enemyHealth < 0) {
+            Expolde();
+        }
+    }
+
+    public void LoseHealth(int damage) {
+        enemyHealth -= damage;
+    }
+
+    /// <summary>
+    /// Counts as a kill whether the enemy blew up near the player or was shot down.
+    /// </summary>
+    void Expolde() {
+        spawn.enemiesKilled += 1;
+        Instantiate(exploion, transform.position, transform.rotation);
+        // Damage uses range, which is separate from the explodeRange that triggers the blast.
+        Collider[] cols = Physics.OverlapSphere(transform.position, range);
+        //creats the sphere Draw later with OnDrawGizmos().
+        foreach (Collider col in cols) {
+            // The PlayerMovement check skips Player-tagged colliders that lack it. GetComponent
+            // for HurtFlashScript must still succeed on the ones that pass.
+            if (col.tag.Equals("Player") && col.GetComponent<PlayerMovement>() != null) {
+                col.GetComponent<HurtFlashScript>().Hurt();
+                col.GetComponent<PlayerMovement>().LoseHealth(damage);
+            }
+        }
+        Destroy(gameObject);
+    }
+
+    void OnTriggerEnter(Collider other) {
+        if(other.tag.Equals("Player")) {
+            Expolde();
+        }
+    }
+
+    void OnDrawGizmos() {
+        Gizmos.DrawWireSphere(transform.position, range);
+    }
+}
