@@ -78,7 +78,7 @@ namespace UnityEngine
             {
                 foreach (FieldInfo f in t.GetFields(BindingFlags.DeclaredOnly | BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic))
                 {
-                    if (!f.IsNotSerialized && (!(c is MonoBehaviour) || f.IsPublic || f.IsDefined(typeof(SerializeField))))
+                    if (!f.IsDefined(typeof(NonSerializedAttribute)) && (!(c is MonoBehaviour) || f.IsPublic || f.IsDefined(typeof(SerializeField))))
                     {
                         yield return f;
                     }
