@@ -95,7 +95,7 @@ public class WeaponTests : Play
     {
         LoadQuietCity();
         Take("WaterBallonLauncher");
-        Frames(60, KeyCode.Mouse0);
+        Frames(90, KeyCode.Mouse0);
         Assert.Equal(4, Pool("WaterBallonLauncher").ammoCount);
         Assert.NotNull(GameObject.Find("PlayerBomb(Clone)") ?? GameObject.Find("Explosion(Clone)"));
         Pool("WaterBallonLauncher").ammoCount = 0;

@@ -92,15 +92,7 @@ namespace UnityEngine
             foreach (var d in destroyQueue.FindAll(d => d.due <= now + 1e-6))
             {
                 destroyQueue.Remove(d);
-                if (d.obj is Component c)
-                {
-                    c.destroyed = true;
-                    c.gameObject.components.Remove(c);
-                }
-                else if (d.obj is GameObject o)
-                {
-                    Kill(o);
-                }
+                Kill((GameObject)d.obj);
             }
             Input.heldLastFrame = new HashSet<KeyCode>(Input.held);
             if (pendingScene != null)

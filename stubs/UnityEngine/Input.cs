@@ -12,7 +12,7 @@ namespace UnityEngine
 
     public enum KeyCode
     {
-        None, W, A, S, D, Space, Escape, LeftShift, RightShift, UpArrow, DownArrow, LeftArrow, RightArrow, Mouse0, Mouse1,
+        None, W, A, S, D, Space, Escape, LeftShift, RightShift, UpArrow, DownArrow, LeftArrow, RightArrow, Mouse0,
         Alpha0, Alpha1, Alpha2, Alpha3, Alpha4, Alpha5, Alpha6, Alpha7, Alpha8, Alpha9
     }
 
