@@ -14,9 +14,9 @@ public class HurtFlashScript : MonoBehaviour
     {
         panel.SetActive(false);
         color = Color.red;
-        // Setting the last hit one flash length in the past keeps the panel hidden from the first
-        // frame.
-        lastTimeHit = Time.time - panelFlashTime;
+        // Setting the last hit two flash lengths in the past keeps the panel hidden from the first
+        // frame; one length leaves Update comparing equal times, which shows it.
+        lastTimeHit = Time.time - 2 * panelFlashTime;
     }
 
     // Update is called once per frame

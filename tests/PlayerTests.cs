@@ -97,7 +97,8 @@ public class PlayerTests : Play
     [Fact]
     public void HudShowsHealthAmmoAndWaveAndFlashesRedAfterAHit()
     {
-        LoadQuietCity();
+        Frames(5);
+        Load("CityScene");
         GameObject panel = Player.GetComponent<HurtFlashScript>().panel;
         TextScript texts = GameObject.Find("TextScript").GetComponent<TextScript>();
         string Hud() => $"{GameObject.Find("HealthText").GetComponent<UnityEngine.UI.Text>().text}/{GameObject.Find("AmmoText").GetComponent<UnityEngine.UI.Text>().text}/{texts.playerHealthText.text}/{texts.playerAmmoText.text}/{texts.waveText.text}";
