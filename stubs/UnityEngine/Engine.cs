@@ -77,7 +77,7 @@ namespace UnityEngine
             }
             foreach (MonoBehaviour s in Scripts().Where(s => s.started).ToList())
             {
-                if (!s.destroyed && s.enabled && s.gameObject.activeInHierarchy)
+                if (s.enabled && s.gameObject.activeInHierarchy)
                 {
                     Send(s, "Update");
                 }
