@@ -80,47 +80,17 @@ public static class Scenes
         Transform explosion = Make("Explosion", parent: prefabs.transform).AddComponent<ParticleSystem>().transform;
         explosion.gameObject.AddComponent<ParticleScript>();
 
-        var playerBullet = Make("PlayerBullet", parent: prefabs.transform, tag: "WaterBullet");
-        Trigger<SphereCollider>(playerBullet).radius = 0.2f;
-        var playerBulletScript = playerBullet.AddComponent<PlayerBulletScript>();
-        playerBulletScript.damage = 30;
-        playerBulletScript.bulletSpeed = 0.5f;
-
-        var waterStream = Make("WaterStream", parent: prefabs.transform, tag: "WaterBullet");
-        Trigger<SphereCollider>(waterStream).radius = 0.2f;
-        var waterStreamScript = waterStream.AddComponent<PlayerWaterStreamScript>();
-        waterStreamScript.damage = 20;
-        waterStreamScript.bulletSpeed = 0.5f;
-
-        var playerBomb = Make("PlayerBomb", parent: prefabs.transform);
-        Trigger<SphereCollider>(playerBomb).radius = 0.3f;
-        playerBomb.AddComponent<Rigidbody>();
-        var playerBombScript = playerBomb.AddComponent<PlayerBombProjectileScript>();
-        playerBombScript.damage = 80;
-        playerBombScript.range = 4;
-        playerBombScript.bulletSpeed = 0.3f;
-        playerBombScript.exploion = explosion;
-
-        var enemyBullet = Make("Bullet", parent: prefabs.transform, tag: "Bullet");
-        Trigger<SphereCollider>(enemyBullet).radius = 0.2f;
-        var enemyBulletScript = enemyBullet.AddComponent<BulletScript>();
-        enemyBulletScript.damage = 2;
-        enemyBulletScript.bulletSpeed = 0.3f;
+        GameObject playerBullet = Shot<PlayerBulletScript>("PlayerBullet", "WaterBullet", prefabs.transform, 30, 0.5f).gameObject;
+        GameObject waterStream = Shot<PlayerWaterStreamScript>("WaterStream", "WaterBullet", prefabs.transform, 20, 0.5f).gameObject;
+        GameObject enemyBullet = Shot<BulletScript>("Bullet", "Bullet", prefabs.transform, 2, 0.3f).gameObject;
+        GameObject playerBomb = Bomb<PlayerBombProjectileScript>("PlayerBomb", prefabs.transform, 80, 4, 0.3f, explosion).gameObject;
+        GameObject mudBomb = Bomb<MudBombScript>("MudBomb", prefabs.transform, 15, 3, 0.2f, explosion).gameObject;
 
         var chasingBullet = Make("ChasingBullet", parent: prefabs.transform, tag: "Chaser");
         Trigger<SphereCollider>(chasingBullet).radius = 0.2f;
         var chasingBulletScript = chasingBullet.AddComponent<ChasingBullet>();
         chasingBulletScript.damage = 5;
         chasingBulletScript.bulletSpeed = 8;
-
-        var mudBomb = Make("MudBomb", parent: prefabs.transform);
-        Trigger<SphereCollider>(mudBomb).radius = 0.3f;
-        mudBomb.AddComponent<Rigidbody>();
-        var mudBombScript = mudBomb.AddComponent<MudBombScript>();
-        mudBombScript.damage = 15;
-        mudBombScript.range = 3;
-        mudBombScript.bulletSpeed = 0.2f;
-        mudBombScript.exploion = explosion;
 
         var healthDrop = Make("HealthDrop", parent: prefabs.transform);
         Trigger<BoxCollider>(healthDrop);
@@ -198,6 +168,30 @@ public static class Scenes
         }
         Make("GameController").AddComponent<GameController>();
         Make("GameControllerScript").AddComponent<GameControllerScript>();
+    }
+
+    static T Shot<T>(string name, string tag, Transform prefabs, int damage, float speed) where T : BulletScript, new()
+    {
+        var shot = Make(name, parent: prefabs, tag: tag);
+        Trigger<SphereCollider>(shot).radius = 0.2f;
+        T script = shot.AddComponent<T>();
+        script.damage = damage;
+        script.bulletSpeed = speed;
+        return script;
+    }
+
+    // A bomb is thrown up by its Rigidbody and blasts everything within range.
+    static T Bomb<T>(string name, Transform prefabs, int damage, float range, float speed, Transform explosion) where T : MudBombScript, new()
+    {
+        var bomb = Make(name, parent: prefabs);
+        Trigger<SphereCollider>(bomb).radius = 0.3f;
+        bomb.AddComponent<Rigidbody>();
+        T script = bomb.AddComponent<T>();
+        script.damage = damage;
+        script.range = range;
+        script.bulletSpeed = speed;
+        script.exploion = explosion;
+        return script;
     }
 
     static T Weapon<T>(string name, string weaponName, Vector3 position, Transform parent, Transform bullet) where T : WeaponScriptBase, new()

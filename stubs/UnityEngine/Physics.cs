@@ -14,9 +14,10 @@ namespace UnityEngine
         // Each shape is an axis-aligned core (a point, an upright segment or a box) grown by a radius.
         internal abstract (Vector3 min, Vector3 max, float radius) Shape();
 
-        internal float Distance(Vector3 min, Vector3 max, float radius)
+        internal float Distance((Vector3 min, Vector3 max, float radius) other)
         {
             var (ownMin, ownMax, ownRadius) = Shape();
+            var (min, max, radius) = other;
             static float Gap(float aMin, float aMax, float bMin, float bMax) => Math.Max(0, Math.Max(aMin - bMax, bMin - aMax));
             float x = Gap(ownMin.x, ownMax.x, min.x, max.x), y = Gap(ownMin.y, ownMax.y, min.y, max.y), z = Gap(ownMin.z, ownMax.z, min.z, max.z);
             return MathF.Sqrt(x * x + y * y + z * z) - ownRadius - radius;
@@ -95,11 +96,11 @@ namespace UnityEngine
         const float Gravity = -9.81f;
         static HashSet<(Collider, Collider)> touching = new HashSet<(Collider, Collider)>();
 
-        internal static IEnumerable<T> Live<T>() where T : Component =>
+        internal static List<T> Live<T>() where T : Component =>
             Engine.objects.Where(o => o.activeInHierarchy).SelectMany(o => o.components.OfType<T>()).Where(c => c is Collider k ? k.enabled : !(c is Behaviour b) || b.enabled).ToList();
 
         public static Collider[] OverlapSphere(Vector3 position, float radius) =>
-            Live<Collider>().Where(c => c.Distance(position, position, radius) <= 0).ToArray();
+            Live<Collider>().Where(c => c.Distance((position, position, radius)) <= 0).ToArray();
 
         public static bool CheckSphere(Vector3 position, float radius, int layerMask) =>
             OverlapSphere(position, radius).Any(c => (layerMask & (1 << c.gameObject.layer)) != 0);
@@ -118,14 +119,14 @@ namespace UnityEngine
             {
                 agent.Walk(dt);
             }
-            List<Collider> colliders = Live<Collider>().ToList();
+            List<Collider> colliders = Live<Collider>();
             var now = new HashSet<(Collider, Collider)>();
             for (int i = 0; i < colliders.Count; i++)
             {
                 for (int j = i + 1; j < colliders.Count; j++)
                 {
                     Collider a = colliders[i], b = colliders[j];
-                    if ((a.isTrigger || b.isTrigger) && a.gameObject != b.gameObject && a.Distance(b.Shape().min, b.Shape().max, b.Shape().radius) <= 0)
+                    if ((a.isTrigger || b.isTrigger) && a.gameObject != b.gameObject && a.Distance(b.Shape()) <= 0)
                     {
                         now.Add((a, b));
                     }
