@@ -83,13 +83,13 @@ namespace UnityEngine
                 }
             }
             Physics.Step(deltaTime);
-            var due = timers.FindAll(t => t.due <= now + 1e-6);
-            timers.RemoveAll(t => t.due <= now + 1e-6);
+            var due = timers.FindAll(t => Due(t.due));
+            timers.RemoveAll(t => Due(t.due));
             foreach (var t in due.Where(t => t.owner != null))
             {
                 t.action();
             }
-            foreach (var d in destroyQueue.FindAll(d => d.due <= now + 1e-6))
+            foreach (var d in destroyQueue.FindAll(d => Due(d.due)))
             {
                 destroyQueue.Remove(d);
                 Kill((GameObject)d.obj);
@@ -121,6 +121,8 @@ namespace UnityEngine
             SetInput(new KeyCode[0]);
             Input.heldLastFrame.Clear();
         }
+
+        static bool Due(double time) => time <= now + 1e-6;
 
         static IEnumerable<MonoBehaviour> Scripts() =>
             objects.Where(o => o.activeInHierarchy).SelectMany(o => o.components.OfType<MonoBehaviour>()).Where(s => s.awoken);
