@@ -40,9 +40,8 @@ public class EnemyTests : Play
         EnemyScript far = Spawn<EnemyScript>(0, new Vector3(0, 1, -45));
         EnemyScript runner = Spawn<EnemyScript>(0, new Vector3(-35, 1, 0));
         EnemyScript close = Spawn<EnemyScript>(0, new Vector3(4, 1, 1));
-        string output = "";
         List<int> shots = null;
-        output = Output(() => shots = Seen("Bullet(Clone)", 60));
+        string output = Output(() => shots = Seen("Bullet(Clone)", 60));
         Near(new Vector3(0, 1, -45), far.transform.position);
         Near(new Vector3(-31.5f, 1, 0), runner.transform.position, 0.1f);
         Near(new Vector3(4, 1, 1), close.transform.position);

@@ -140,7 +140,8 @@ namespace UnityEngine
                 }
                 Send(a, b, "OnTriggerStay");
             }
-            foreach (var (a, b) in touching.Where(p => !now.Contains(p) && colliders.Contains(p.Item1) && colliders.Contains(p.Item2)))
+            var live = new HashSet<Collider>(colliders);
+            foreach (var (a, b) in touching.Where(p => !now.Contains(p) && live.Contains(p.Item1) && live.Contains(p.Item2)))
             {
                 Send(a, b, "OnTriggerExit");
             }
