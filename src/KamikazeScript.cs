@@ -17,6 +17,7 @@ public class KamikazeScript : MonoBehaviour
     [SerializeField]
     public float range;
     private SpawenrScript spawn;
+    private bool exploded;
 
     // Start is called before the first frame update
     void Awake()
@@ -43,8 +44,7 @@ public class KamikazeScript : MonoBehaviour
             agent.SetDestination(player.position);
         }
         if(Vector3.Distance(player.position, transform.position) < explodeRange) {
-            // Several paths can reach Expolde in one frame. Each one counts a kill and spawns an
-            // explosion.
+            // Several paths can reach Expolde in one frame; only the first one blows up.
             Expolde();
         }
         if(enemyHealth < 0) {
@@ -60,6 +60,12 @@ public class KamikazeScript : MonoBehaviour
     /// Counts as a kill whether the enemy blew up near the player or was shot down.
     /// </summary>
     void Expolde() {
+        // Destroy takes effect only at the end of the frame, so a later call in the same frame
+        // must not count the kill or blast again.
+        if (exploded) {
+            return;
+        }
+        exploded = true;
         spawn.enemiesKilled += 1;
         Instantiate(exploion, transform.position, transform.rotation);
         // Damage uses range, which is separate from the explodeRange that triggers the blast.

@@ -9,6 +9,7 @@ public class MudBombScript : MonoBehaviour
     [SerializeField]
     public float range;
     public Transform exploion;
+    protected bool exploded;
     void Awake() {
         // A one-time upward push at spawn lifts the bomb, while Update keeps moving it forward.
         GetComponent<Rigidbody>().AddForce(0, 300, 0);
@@ -31,6 +32,12 @@ public class MudBombScript : MonoBehaviour
     /// Virtual so that derived bombs can change the blast.
     /// </summary>
     public virtual void Expolde() {
+        // Destroy takes effect only at the end of the frame, so a second contact in the same step
+        // must not blast again.
+        if (exploded) {
+            return;
+        }
+        exploded = true;
         Instantiate(exploion, transform.position, transform.rotation);
         Collider[] cols = Physics.OverlapSphere(transform.position, range);
         //creats the sphere Draw later with OnDrawGizmos().

@@ -7,6 +7,13 @@ public class PlayerBombProjectileScript : MudBombScript
 {
     public override void Expolde()
     {
+        // Several colliders can enter in the same step before Destroy takes effect; only the
+        // first blast counts.
+        if (exploded)
+        {
+            return;
+        }
+        exploded = true;
         Instantiate(exploion, transform.position, transform.rotation);
 
         // Every collider inside the radius is hit once, so an enemy with several colliders takes

@@ -5,6 +5,8 @@ using UnityEngine;
 /// </summary>
 public class PlayerBulletScript : BulletScript
 {
+    private bool hit;
+
     void Update()
     {
         // Moves a fixed distance per frame, not per second, so the speed depends on the frame
@@ -18,6 +20,12 @@ public class PlayerBulletScript : BulletScript
 
     void OnTriggerEnter(Collider other)
     {
+        // Destroy takes effect only at the end of the frame, so a second enemy entered in the same
+        // step is ignored.
+        if (hit)
+        {
+            return;
+        }
         // Chasing bullets also count here when tagged as enemies, so shots can knock them down.
         if (other.CompareTag("Enemy") || other.tag.Equals("Chaser"))
         {
@@ -49,6 +57,7 @@ public class PlayerBulletScript : BulletScript
             }
 
             // One hit per bullet; the shot is gone even if no known enemy script matched.
+            hit = true;
             Destroy(this.gameObject);
         }
         else if (!(other.CompareTag("Player") || other.tag.Equals("WaterBullet")))

@@ -6,6 +6,8 @@ using UnityEngine;
 /// </summary>
 public class PlayerWaterStreamScript : BulletScript
 {
+    private bool hit;
+
     private void Update()    {
         // Also moves per frame, not per second, so its range depends on the frame rate.
         transform.Translate(Vector3.forward * bulletSpeed);
@@ -21,6 +23,12 @@ public class PlayerWaterStreamScript : BulletScript
     /// </summary>
     void OnTriggerStay(Collider other)
     {
+        // Destroy takes effect only at the end of the frame, so a second enemy overlapped in the
+        // same step is ignored.
+        if (hit)
+        {
+            return;
+        }
         if (other.CompareTag("Enemy") || other.tag.Equals("Chaser"))
         {
             GameObject collidedObj = other.gameObject;
@@ -50,6 +58,7 @@ public class PlayerWaterStreamScript : BulletScript
                 collidedObj.GetComponent<ChasingBullet>().LoseHealth(damage);
             }
 
+            hit = true;
             Destroy(this.gameObject);
         }
         else if (!(other.CompareTag("Player") || other.tag.Equals("WaterBullet")))

@@ -142,6 +142,12 @@ public class EnemyTests : Play
         Frames(2);
         Assert.Equal(85, Movement.playerHealth);
         Assert.True(Player.GetComponent<HurtFlashScript>().panel.activeSelf);
+
+        // At the player's feet it enters the player and the floor in the same step, and goes off once.
+        Object.Instantiate(bombPrefab, Player.transform.position - new Vector3(0, 0.9f, 0), Quaternion.identity);
+        output = Output(() => Frames(1));
+        Assert.Equal(70, Movement.playerHealth);
+        Assert.Single(output.Split('\n'), line => line.StartsWith("[audio] Splatter"));
     }
 
     [Fact]
@@ -178,6 +184,11 @@ public class EnemyTests : Play
         touching.explodeRange = 0;
         Frames(1);
         Assert.Equal((3, 60), (Spawner.enemiesKilled, Movement.playerHealth));
+
+        // In range and shot down in the same frame, it still explodes once.
+        Spawn<KamikazeScript>(4, new Vector3(0, 1, -1.8f)).enemyHealth = -1;
+        Frames(1);
+        Assert.Equal((4, 40), (Spawner.enemiesKilled, Movement.playerHealth));
     }
 
     [Fact]

@@ -163,6 +163,15 @@ public class WeaponTests : Play
         Object.Instantiate(stream, enemy.transform.position, Quaternion.identity);
         Frames(1);
         Assert.Equal(75 - 30 - 20, enemy.enemyHealth);
+
+        // A shot that enters two enemies in the same step hits one of them.
+        EnemyScript left = Spawn<EnemyScript>(0, new Vector3(-30, 1, -20)), right = Spawn<EnemyScript>(0, new Vector3(-29.1f, 1, -20));
+        Object.Instantiate(bullet, new Vector3(-29.55f, 1, -20.6f), Quaternion.identity);
+        Frames(1);
+        Assert.Equal(2 * 75 - 30, left.enemyHealth + right.enemyHealth);
+        Object.Instantiate(stream, new Vector3(-29.55f, 1, -20.3f), Quaternion.identity);
+        Frames(1);
+        Assert.Equal(2 * 75 - 30 - 20, left.enemyHealth + right.enemyHealth);
     }
 
     [Fact]
@@ -171,11 +180,13 @@ public class WeaponTests : Play
         LoadQuietCity();
         Transform bomb = GameObject.Find("WaterBallonLauncher").GetComponent<WeaponScriptBase>().weaponBullet;
         EnemyScript near = Spawn<EnemyScript>(0, new Vector3(0, 1, -20)), far = Spawn<EnemyScript>(0, new Vector3(0, 1, -30));
+        EnemyScript touching = Spawn<EnemyScript>(0, new Vector3(0.9f, 1, -20));
         ChaserEnemyScript chaser = Spawn<ChaserEnemyScript>(1, new Vector3(3, 1, -20));
         Transform held = Object.Instantiate(bomb, Player.transform.position, Quaternion.identity);
-        Object.Instantiate(bomb, new Vector3(0, 1, -21), Quaternion.identity);
+        // The bomb enters two enemies in the same step and still goes off once.
+        Object.Instantiate(bomb, new Vector3(0.45f, 1, -21), Quaternion.identity);
         string output = Output(() => Frames(1));
-        Assert.Equal(75 - 80, near.enemyHealth);
+        Assert.Equal((75 - 80, 75 - 80), (near.enemyHealth, touching.enemyHealth));
         Assert.Equal(75, far.enemyHealth);
         Assert.Equal(125 - 80, chaser.enemyHealth);
         Assert.Single(output.Split('\n'), line => line.StartsWith("[audio] Splatter"));
