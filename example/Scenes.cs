@@ -152,7 +152,7 @@ public static class Scenes
         {
             Make("SpawnPoint", new Vector3(4 * i, 0, 0), spawner.transform);
         }
-        spawner.AddComponent<SpawenrScript>().Enemies = new[] { shooter.gameObject, chaser.gameObject, doubleShooter.gameObject, mudBomber.gameObject, kamikaze.gameObject };
+        spawner.AddComponent<SpawnerScript>().Enemies = new[] { shooter.gameObject, chaser.gameObject, doubleShooter.gameObject, mudBomber.gameObject, kamikaze.gameObject };
 
         Audio();
         Make("SkyDome").AddComponent<SkyDomeScript>().material = new Material();

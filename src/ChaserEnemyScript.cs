@@ -8,7 +8,7 @@ public class ChaserEnemyScript : MonoBehaviour {
     public int damage;
     public int enemyHealth = 125;
     public GameObject healthDrop;
-    private SpawenrScript spawn;
+    private SpawnerScript spawn;
 
     // Start is called before the first frame update
     void Awake() {
@@ -19,7 +19,7 @@ public class ChaserEnemyScript : MonoBehaviour {
     }
 
     void Start() {
-        spawn = GameObject.FindGameObjectWithTag("EnemySpawner").GetComponent<SpawenrScript>();
+        spawn = GameObject.FindGameObjectWithTag("EnemySpawner").GetComponent<SpawnerScript>();
     }
 
     // Update is called once per frame

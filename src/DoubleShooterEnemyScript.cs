@@ -20,7 +20,7 @@ public class DoubleShooterEnemyScript : MonoBehaviour {
     public int enemyHealth = 150;
     private bool alreadyAttacked;
     public int allowedShoots = 3;
-    private SpawenrScript spawn;
+    private SpawnerScript spawn;
     public Animator anim;
 
     // Start is called before the first frame update
@@ -32,7 +32,7 @@ public class DoubleShooterEnemyScript : MonoBehaviour {
 
     void Start() {
         anim = GetComponent<Animator>();
-        spawn = GameObject.FindGameObjectWithTag("EnemySpawner").GetComponent<SpawenrScript>();
+        spawn = GameObject.FindGameObjectWithTag("EnemySpawner").GetComponent<SpawnerScript>();
     }
 
     // Update is called once per frame

@@ -19,7 +19,7 @@ public class EnemyScript : MonoBehaviour {
     public int enemyHealth = 75;
     private bool alreadyAttacked;
     public int allowedShoots = 3;
-    private SpawenrScript spawn;
+    private SpawnerScript spawn;
 
     // Start is called before the first frame update
     void Awake() {
@@ -29,7 +29,7 @@ public class EnemyScript : MonoBehaviour {
     }
 
     void Start() {
-        spawn = GameObject.FindGameObjectWithTag("EnemySpawner").GetComponent<SpawenrScript>();
+        spawn = GameObject.FindGameObjectWithTag("EnemySpawner").GetComponent<SpawnerScript>();
     }
 
     // Update is called once per frame

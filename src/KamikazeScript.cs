@@ -16,7 +16,7 @@ public class KamikazeScript : MonoBehaviour
     public int damage;
     [SerializeField]
     public float range;
-    private SpawenrScript spawn;
+    private SpawnerScript spawn;
     private bool exploded;
 
     // Start is called before the first frame update
@@ -29,7 +29,7 @@ public class KamikazeScript : MonoBehaviour
 
     void Start()
     {
-        spawn = GameObject.FindGameObjectWithTag("EnemySpawner").GetComponent<SpawenrScript>();
+        spawn = GameObject.FindGameObjectWithTag("EnemySpawner").GetComponent<SpawnerScript>();
     }
 
     // Update is called once per frame

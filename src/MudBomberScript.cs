@@ -22,7 +22,7 @@ public class MudBomberScript : MonoBehaviour
     public int enemyHealth = 75;
     private bool alreadyAttacked;
     public int allowedShoots = 3;
-    private SpawenrScript spawn;
+    private SpawnerScript spawn;
 
     // Start is called before the first frame update
     void Awake()
@@ -34,7 +34,7 @@ public class MudBomberScript : MonoBehaviour
 
     void Start()
     {
-        spawn = GameObject.FindGameObjectWithTag("EnemySpawner").GetComponent<SpawenrScript>();
+        spawn = GameObject.FindGameObjectWithTag("EnemySpawner").GetComponent<SpawnerScript>();
     }
 
     // Update is called once per frame

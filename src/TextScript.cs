@@ -24,7 +24,7 @@ public class TextScript : MonoBehaviour
         // Looks up objects by tag every frame; it needs exactly one Player and one EnemySpawner in
         // the scene.
         playerHealth = GameObject.FindGameObjectWithTag("Player").GetComponent<PlayerMovement>().playerHealth;
-        waveNumber = GameObject.FindGameObjectWithTag("EnemySpawner").GetComponent<SpawenrScript>().waveNum;
+        waveNumber = GameObject.FindGameObjectWithTag("EnemySpawner").GetComponent<SpawnerScript>().waveNum;
           GetAmmoInfo();
 
         playerHealthText.text = "" + playerHealth;

@@ -20,7 +20,7 @@ public abstract class Play
 
     protected static GameObject Player => GameObject.Find("FirstPersonPlayer");
     protected static PlayerMovement Movement => Player.GetComponent<PlayerMovement>();
-    protected static SpawenrScript Spawner => GameObject.Find("EnemySpawner").GetComponent<SpawenrScript>();
+    protected static SpawnerScript Spawner => GameObject.Find("EnemySpawner").GetComponent<SpawnerScript>();
 
     protected static void Load(string scene)
     {

@@ -3,7 +3,7 @@ using UnityEngine;
 /// <summary>
 /// Spawns waves of enemies at its child points; each wave is two enemies larger than the last.
 /// </summary>
-public class SpawenrScript : MonoBehaviour
+public class SpawnerScript : MonoBehaviour
 {
     GameObject mudMonster;
 
