@@ -85,7 +85,7 @@ public class DoubleShooterEnemyScript : MonoBehaviour {
         // the defaults, shots come at 0, 0.5 and 1 second of each 3-second cycle.
         if (!alreadyAttacked) {
 
-            StartCoroutine(MutiAttack());
+            StartCoroutine(MultiAttack());
             alreadyAttacked = true;
             Invoke("ResetAttack", timeBetweenAttacks);
         }
@@ -95,7 +95,7 @@ public class DoubleShooterEnemyScript : MonoBehaviour {
         alreadyAttacked = false;
     }
 
-    IEnumerator MutiAttack() {
+    IEnumerator MultiAttack() {
         // Each pass fires from both shoot points, so allowedShoots of 3 spawns 6 bullets.
         for (int i = 0; i < allowedShoots; i++) {
             Instantiate(Bullet, shootPoint.position, shootPoint.rotation);

@@ -77,7 +77,7 @@ public class EnemyScript : MonoBehaviour {
         // range checks start only one volley.
         if (!alreadyAttacked) {
             
-            StartCoroutine(MutiAttack());
+            StartCoroutine(MultiAttack());
             alreadyAttacked = true;
             Invoke("ResetAttack", timeBetweenAttacks);
         }
@@ -87,7 +87,7 @@ public class EnemyScript : MonoBehaviour {
         alreadyAttacked = false;
     }
 
-    IEnumerator MutiAttack() {
+    IEnumerator MultiAttack() {
         for(int i = 0; i < allowedShoots; i++) {
             // Bullets take the enemy's facing, not shootPoint's, and AttackPlayer has just turned
             // the enemy toward the player.

@@ -44,11 +44,11 @@ public class KamikazeScript : MonoBehaviour
             agent.SetDestination(player.position);
         }
         if(Vector3.Distance(player.position, transform.position) < explodeRange) {
-            // Several paths can reach Expolde in one frame; only the first one blows up.
-            Expolde();
+            // Several paths can reach Explode in one frame; only the first one blows up.
+            Explode();
         }
         if(enemyHealth < 0) {
-            Expolde();
+            Explode();
         }
     }
 
@@ -59,7 +59,7 @@ public class KamikazeScript : MonoBehaviour
     /// <summary>
     /// Counts as a kill whether the enemy blew up near the player or was shot down.
     /// </summary>
-    void Expolde() {
+    void Explode() {
         // Destroy takes effect only at the end of the frame, so a later call in the same frame
         // must not count the kill or blast again.
         if (exploded) {
@@ -84,7 +84,7 @@ public class KamikazeScript : MonoBehaviour
 
     void OnTriggerEnter(Collider other) {
         if(other.tag.Equals("Player")) {
-            Expolde();
+            Explode();
         }
     }
 

@@ -31,7 +31,7 @@ public class MudBombScript : MonoBehaviour
     /// <summary>
     /// Virtual so that derived bombs can change the blast.
     /// </summary>
-    public virtual void Expolde() {
+    public virtual void Explode() {
         // Destroy takes effect only at the end of the frame, so a second contact in the same step
         // must not blast again.
         if (exploded) {
@@ -63,10 +63,10 @@ public class MudBombScript : MonoBehaviour
     /// </summary>
     void OnTriggerEnter(Collider other) {
         if(other.tag.Equals("Player")) {
-            Expolde();
+            Explode();
         }
         if(other.tag.Equals("Floor")) {
-            Expolde();
+            Explode();
         }
     }
 

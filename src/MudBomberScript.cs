@@ -94,7 +94,7 @@ public class MudBomberScript : MonoBehaviour
         if (!alreadyAttacked)
         {
 
-            StartCoroutine(MutiAttack());
+            StartCoroutine(MultiAttack());
             alreadyAttacked = true;
             Invoke("ResetAttack", timeBetweenAttacks);
         }
@@ -105,7 +105,7 @@ public class MudBomberScript : MonoBehaviour
         alreadyAttacked = false;
     }
 
-    IEnumerator MutiAttack()
+    IEnumerator MultiAttack()
     {
         // With the defaults, three bombs launch half a second apart, then the enemy rests until
         // ResetAttack.

@@ -5,7 +5,7 @@ using UnityEngine;
 /// </summary>
 public class PlayerBombProjectileScript : MudBombScript
 {
-    public override void Expolde()
+    public override void Explode()
     {
         // Several colliders can enter in the same step before Destroy takes effect; only the
         // first blast counts.
@@ -74,7 +74,7 @@ public class PlayerBombProjectileScript : MudBombScript
         if (!(other.tag.Equals("Player") || other.tag.Equals("WaterBullet")))
         {
             print(other.name);
-            Expolde();
+            Explode();
         }
     }
 
