@@ -70,7 +70,7 @@ public class KamikazeScript : MonoBehaviour
         Instantiate(exploion, transform.position, transform.rotation);
         // Damage uses range, which is separate from the explodeRange that triggers the blast.
         Collider[] cols = Physics.OverlapSphere(transform.position, range);
-        //creats the sphere Draw later with OnDrawGizmos().
+        //creates the sphere, drawn later with OnDrawGizmos().
         foreach (Collider col in cols) {
             // The PlayerMovement check skips Player-tagged colliders that lack it. GetComponent
             // for HurtFlashScript must still succeed on the ones that pass.

@@ -40,7 +40,7 @@ public class MudBombScript : MonoBehaviour
         exploded = true;
         Instantiate(exploion, transform.position, transform.rotation);
         Collider[] cols = Physics.OverlapSphere(transform.position, range);
-        //creats the sphere Draw later with OnDrawGizmos().
+        //creates the sphere, drawn later with OnDrawGizmos().
         foreach (Collider col in cols) {
             // Only Player-tagged colliders that carry HurtFlashScript inside range take damage.
             if (col.tag.Equals("Player") && col.GetComponent<HurtFlashScript>() != null) {
@@ -49,8 +49,7 @@ public class MudBombScript : MonoBehaviour
             }
         }
         // The upper bound is excluded, so this picks 1, 2 or 3.
-        int num = Random.Range(1, 4);
-        switch (num) {
+        switch (Random.Range(1, 4)) {
             case 1: AudioManager.instance.Play("Splatter1"); break;
             case 2: AudioManager.instance.Play("Splatter2"); break;
             case 3: AudioManager.instance.Play("Splatter3"); break;

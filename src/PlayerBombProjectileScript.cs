@@ -48,9 +48,7 @@ public class PlayerBombProjectileScript : MudBombScript
         }
 
         // Upper bound is exclusive for ints, so this picks 1, 2 or 3, one per splatter clip.
-        int splatterNum = Random.Range(1, 4);
-
-        switch (splatterNum)
+        switch (Random.Range(1, 4))
         {
             case 1:
                 AudioManager.instance.Play("Splatter1");

@@ -27,7 +27,7 @@ public class StarterWeaponScript : WeaponScriptBase
     {
         if (canBeFired())
         {
-            Transform bullet = Instantiate(weaponBullet, weaponOriginPoint.position, weaponOriginPoint.rotation);
+            Instantiate(weaponBullet, weaponOriginPoint.position, weaponOriginPoint.rotation);
             lastTimeFired = Time.time;
         }
     }

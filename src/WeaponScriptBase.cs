@@ -46,7 +46,7 @@ public class WeaponScriptBase : MonoBehaviour
 
         if (ammo.ammoCount > 0)
         {
-            Transform bullet = Instantiate(weaponBullet, weaponOriginPoint.position, weaponOriginPoint.rotation);
+            Instantiate(weaponBullet, weaponOriginPoint.position, weaponOriginPoint.rotation);
             ammo.ammoCount--;
             lastTimeFired = Time.time;
         }
