@@ -38,11 +38,11 @@ public class PlayerWeaponScript : MonoBehaviour
         }
     }
 
-    public AmmoScript GetAmmoWithWeaponName(string WName)
+    public AmmoScript GetAmmoWithWeaponName(string weaponName)
     {
         foreach (AmmoScript a in ammo)
         {
-            if (a.gunName == WName)
+            if (a.gunName == weaponName)
             {
                 return a;
             }
@@ -50,11 +50,11 @@ public class PlayerWeaponScript : MonoBehaviour
         return null;
     }
 
-    public AmmoScript GetAmmoWithAmmoName(string AName)
+    public AmmoScript GetAmmoWithAmmoName(string ammoName)
     {
         foreach (AmmoScript a in ammo)
         {
-            if (a.ammoName == AName)
+            if (a.ammoName == ammoName)
             {
                 return a;
             }
